@@ -7,6 +7,46 @@ namespace Phone_Book
 {
     public partial class Form1 : Form
     {
+        public Form1()
+        {
+            InitializeComponent();
+            Load += (s, e) => Reload(true);
+            SaveB.Click += (s, e) => Reload(Insert());
+            EditB.Click += (s, e) => Reload(UpdateTb());
+            DeleteB.Click += (s, e) => Reload(Delete());
+            ClearB.Click += (s, e) => clear();
+            SearchTB.TextChanged += (s, e) => Search();
+            dgv.CellClick += (s, e) => Pick(e.RowIndex);
+        }
+
+        // Lists the table again; clears the form after a change, else says that it failed.
+        void Reload(bool changed)
+        {
+            dgv.DataSource = Select();
+            if (changed)
+                clear();
+            else
+                MessageBox.Show("The change failed.");
+            Search();
+        }
+
+        // Shows only the contacts whose name holds the search text.
+        void Search()
+        {
+            ((DataTable)dgv.DataSource).DefaultView.RowFilter = "Contact_name LIKE '%" + SearchTB.Text.Replace("'", "''") + "%'";
+        }
+
+        // Fills the boxes from a contact's row, column by column, for Edit and Delete.
+        void Pick(int row)
+        {
+            if (row < 0)
+                return;
+            for (int i = 0; i < dgv.ColumnCount; i++)
+                boxes[i].Text = dgv.Rows[row].Cells[i].Value.ToString();
+            SaveB.Enabled = false;
+            DeleteB.Enabled = EditB.Enabled = true;
+        }
+
         public string conString = @"Data Source=db-host.example\SQLINSTANCE;Initial Catalog=Phone;Integrated Security=True";
         public DataTable Select()
         {

@@ -1,12 +1,33 @@
+using System;
+using System.Windows.Forms;
+
 namespace Phone_Book
 {
+    internal static class Program
+    {
+        /// <summary>
+        /// Opens the main window; a first argument is the connection string it uses.
+        /// </summary>
+        [STAThread]
+        static void Main(string[] args)
+        {
+            ApplicationConfiguration.Initialize();
+            Form1 form = new Form1();
+            if (args.Length > 0)
+                form.conString = args[0];
+            Application.Run(form);
+        }
+    }
+
     internal static class ApplicationConfiguration
     {
         /// <summary>
-        /// Empty body, so calling it sets nothing up.
+        /// Sets up visual styles and text rendering before the first window.
         /// </summary>
         public static void Initialize()
         {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
         }
     }
 }
