@@ -7,5 +7,3 @@ test: stubs/SqlServer.exe
 start: stubs/SqlServer.exe
 	dotnet build src
 	mono $< src/Phone.sql & pid=$$!; sleep 1; mono "src/bin/Debug/net48/Phone Book.exe" "Data Source=127.0.0.1;Initial Catalog=Phone"; kill $$pid
-
-.PHONY: test start

@@ -5,9 +5,6 @@ namespace Phone_Book
 {
     internal static class Program
     {
-        /// <summary>
-        /// Opens the main window; a first argument is the connection string it uses.
-        /// </summary>
         [STAThread]
         static void Main(string[] args)
         {
