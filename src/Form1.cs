@@ -19,7 +19,6 @@ namespace Phone_Book
             dgv.CellClick += (s, e) => Pick(e.RowIndex);
         }
 
-        // Lists the table again; clears the form after a change, else says that it failed.
         void Reload(bool changed)
         {
             dgv.DataSource = Select();
@@ -30,13 +29,11 @@ namespace Phone_Book
             Search();
         }
 
-        // Shows only the contacts whose name holds the search text.
         void Search()
         {
             ((DataTable)dgv.DataSource).DefaultView.RowFilter = "Contact_name LIKE '%" + SearchTB.Text.Replace("'", "''") + "%'";
         }
 
-        // Fills the boxes from a contact's row, column by column, for Edit and Delete.
         void Pick(int row)
         {
             if (row < 0)
@@ -104,6 +101,7 @@ namespace Phone_Book
             catch (Exception ex)
             {
                 string message = "Error" + ex.Message;
+                MessageBox.Show(message);
                 DialogResult = DialogResult.OK;
                 return false;
             }
@@ -140,6 +138,7 @@ namespace Phone_Book
             catch (Exception ex)
             {
                 string message = "Error" + ex.Message;
+                MessageBox.Show(message);
                 DialogResult = DialogResult.OK;
                 return false;
             }
@@ -168,6 +167,7 @@ namespace Phone_Book
             catch (Exception ex)
             {
                 string message = "Error" + ex.Message;
+                MessageBox.Show(message);
                 DialogResult = DialogResult.OK;
                 return false;
             }

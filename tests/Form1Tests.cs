@@ -101,12 +101,19 @@ public class Form1Tests
     }
 
     [Fact]
-    public void AnIdThatMatchesNoRowChangesNothing()
+    public void AnIdThatMatchesNoRowChangesNothingAndAFailureSaysWhy()
     {
         Form1 f = Open("Gus");
         Assert.False(f.UpdateTb());
         Assert.False(f.Delete());
         Assert.Single(Rows(f, "Gus"));
+        int shown = 0;
+        Timer t = new Timer { Enabled = true };
+        t.Tick += (s, e) => { shown++; Application.OpenForms.Cast<Form>().Last().Close(); };
+        f.conString = "Data Source=127.0.0.1,1;Connect Timeout=1";
+        Assert.False(f.Insert() || f.UpdateTb() || f.Delete());
+        t.Stop();
+        Assert.Equal(3, shown);
         f.Close();
     }
 }
